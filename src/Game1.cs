@@ -303,17 +303,17 @@ namespace rpaint
                 mixstickx *= -1;
                 mymixcolor = Color.Lerp(Color.White, Color.DarkMagenta, mixstickx);
             }
-            if (mixstickx >= 0.001 )
+            else if (mixstickx >= 0.001 )
             {
                 mymixcolor = Color.Lerp(mymixcolor,Color.LimeGreen,mixstickx);
             }
             if (mixsticky >= 0.001)
             {
-                mymixcolor = Color.Lerp(mymixcolor, Color.CornflowerBlue, mixstickx);
+                mymixcolor = Color.Lerp(mymixcolor, Color.CornflowerBlue, mixsticky);
             }
             if (mixsticky <= -0.001)
             {
-                mymixcolor = Color.Lerp(Color.Red, Color.Goldenrod, mixstickx);
+                mymixcolor = Color.Lerp(Color.Red, Color.Goldenrod, -mixsticky);
             }
             // Back opens the quit menu. In that menu A exits and B returns to painting.
             if (curPad.Buttons.Back == ButtonState.Pressed)
@@ -873,8 +873,8 @@ namespace rpaint
                     // Get the path of the save game.
                             string filename = Path.Combine(container.Path, "savegame.gz");
 
-                    // Open the file, creating it if necessary.
-                    FileStream stream = File.Open(filename, FileMode.OpenOrCreate,    FileAccess.ReadWrite);
+                    // Create the file, replacing any older save whole.
+                    FileStream stream = File.Open(filename, FileMode.Create,    FileAccess.ReadWrite);
                     // XmlSerializer writes only public fields, which is why SaveGameData exposes
                     // its arrays as public.
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
