@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -9,8 +11,9 @@ using Xunit;
 
 namespace rpaint.Tests
 {
-    // A game controller made by SDL2, the copy that MonoGame loaded; MonoGame sees it as PlayerIndex.One.
-    static class VirtualPad
+    // A game controller made by SDL2, the copy that MonoGame loaded. MonoGame sees the first as
+    // PlayerIndex.One and the second as PlayerIndex.Two.
+    class VirtualPad
     {
         public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LeftShoulder = 9, RightShoulder = 10, Up = 11, Down = 12, Left = 13, Right = 14;
         public const int LeftX = 0, LeftY = 1, RightX = 2, RightY = 3, LeftTrigger = 4, RightTrigger = 5;
@@ -24,22 +27,29 @@ namespace rpaint.Tests
         [DllImport("libSDL2-2.0.so.0")]
         private static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
-        private static IntPtr joystick;
+        public static VirtualPad One, Two;
+        private readonly IntPtr joystick;
+
+        private VirtualPad()
+        {
+            joystick = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+        }
 
         // Called once SDL is up, after the first Game1 is made.
         public static void Attach()
         {
-            if (joystick == IntPtr.Zero)
+            if (One == null)
             {
-                joystick = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+                One = new VirtualPad();
+                Two = new VirtualPad();
             }
         }
 
-        public static void Hold(int button) { SDL_JoystickSetVirtualButton(joystick, button, 1); }
-        public static void Release(int button) { SDL_JoystickSetVirtualButton(joystick, button, 0); }
-        public static void Tilt(int axis, short value) { SDL_JoystickSetVirtualAxis(joystick, axis, value); }
+        public void Hold(int button) { SDL_JoystickSetVirtualButton(joystick, button, 1); }
+        public void Release(int button) { SDL_JoystickSetVirtualButton(joystick, button, 0); }
+        public void Tilt(int axis, short value) { SDL_JoystickSetVirtualAxis(joystick, axis, value); }
 
-        public static void ReleaseAll()
+        public void ReleaseAll()
         {
             for (int button = 0; button < 15; button++)
             {
@@ -50,16 +60,27 @@ namespace rpaint.Tests
                 Tilt(axis, axis >= LeftTrigger ? short.MinValue : (short)0);
             }
         }
+
+        // Holds a button for some frames and lets it go: a script step.
+        public IEnumerable Press(int button, int frames = 3)
+        {
+            Hold(button);
+            yield return frames;
+            Release(button);
+            yield return 3;
+        }
     }
 
-    // Starts Game1 as Program does and plays a script in it: each number the script yields is how many
-    // frames to wait before its next step. The game exits when the script ends.
+    // Starts Game1 as Program does and plays a script in it, one step a frame: a number the script
+    // yields is how many frames to wait, a sequence is a script of its own. The game exits when the
+    // script ends.
     class Script : GameComponent
     {
         public static readonly string SaveRoot = Directory.CreateTempSubdirectory("rpaint").FullName;
+        public static readonly string SaveFile = Path.Combine(SaveRoot, "SavedGames", "RpaintsSAVE", "savegame.gz");
         // A second Game1 crashes once an earlier one is disposed or finalized, so none is let go.
         private static readonly List<Game1> games = new List<Game1>();
-        private readonly IEnumerator<int> steps;
+        private readonly Stack<IEnumerator> steps = new Stack<IEnumerator>();
         private int wait;
         private Exception failure;
 
@@ -68,39 +89,49 @@ namespace rpaint.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveRoot);
         }
 
-        private Script(Game1 game, Func<Game1, Script, IEnumerable<int>> script)
+        private Script(Game1 game)
             : base(game)
         {
-            steps = script(game, this).GetEnumerator();
         }
 
-        public static Game1 Play(Func<Game1, Script, IEnumerable<int>> script)
+        public bool Ended { get; private set; }
+
+        public static Script Play(Func<Game1, Script, IEnumerable> script)
         {
             Game1 game = new Game1();
             games.Add(game);
             VirtualPad.Attach();
-            VirtualPad.ReleaseAll();
-            Script player = new Script(game, script);
+            VirtualPad.One.ReleaseAll();
+            VirtualPad.Two.ReleaseAll();
+            Script player = new Script(game);
+            player.steps.Push(script(game, player).GetEnumerator());
             game.Components.Add(player);
             game.Run();
-            VirtualPad.ReleaseAll();
+            VirtualPad.One.ReleaseAll();
+            VirtualPad.Two.ReleaseAll();
             if (player.failure != null)
             {
                 throw new Exception("The script failed", player.failure);
             }
-            return game;
+            return player;
         }
 
-        // Presses a button for a few frames and lets it go.
-        public IEnumerable<int> Press(int button)
+        public Game1 Paint
         {
-            VirtualPad.Hold(button);
-            yield return 3;
-            VirtualPad.Release(button);
-            yield return 3;
+            get { return (Game1)Game; }
         }
 
-        // What the last frame drew, as its colours row by row.
+        public GameObject[] Strokes
+        {
+            get { return Paint.bluecannonBalls.Where(ball => ball.alive).ToArray(); }
+        }
+
+        // What the last frame showed, read after it was presented.
+        public Color Pixel(int x, int y)
+        {
+            return Screen()[y * Game.GraphicsDevice.PresentationParameters.BackBufferWidth + x];
+        }
+
         public Color[] Screen()
         {
             Color[] pixels = new Color[Game.GraphicsDevice.PresentationParameters.BackBufferWidth * Game.GraphicsDevice.PresentationParameters.BackBufferHeight];
@@ -117,11 +148,23 @@ namespace rpaint.Tests
             }
             try
             {
-                if (steps.MoveNext())
+                while (steps.Count > 0)
                 {
-                    wait = steps.Current - 1;
-                    return;
+                    if (!steps.Peek().MoveNext())
+                    {
+                        steps.Pop();
+                    }
+                    else if (steps.Peek().Current is int frames)
+                    {
+                        wait = frames - 1;
+                        return;
+                    }
+                    else
+                    {
+                        steps.Push(((IEnumerable)steps.Peek().Current).GetEnumerator());
+                    }
                 }
+                Ended = true;
             }
             catch (Exception e)
             {
