@@ -17,7 +17,7 @@ namespace rpaint.Tests
         // Where the tool bar draws each tool's icon, tools 0 to 7.
         private static readonly Point[] icons = { new Point(615, 420), new Point(555, 420), new Point(492, 420), new Point(428, 420), new Point(363, 423), new Point(299, 420), new Point(238, 420), new Point(238, 340) };
 
-        private static Script PlayFullVersion(Func<Game1, Script, IEnumerable> script)
+        private static Script PlayFullVersion(Func<Script, IEnumerable> script)
         {
             Guide.IsTrialMode = false;
             try
@@ -43,7 +43,7 @@ namespace rpaint.Tests
         [Fact]
         public void TheTitleStandsAloneUntilStartAndThePadThatPressedStartIsRead()
         {
-            Script.Play((game, script) => StartOnPadTwo(script));
+            Script.Play(StartOnPadTwo);
         }
 
         private IEnumerable StartOnPadTwo(Script script)
@@ -65,7 +65,7 @@ namespace rpaint.Tests
         [Fact]
         public void TheCursorMovesFurtherTheFurtherTheStickIsPushedAndStaysInTheWindow()
         {
-            Script run = Script.Play((game, script) => MoveCursor(script));
+            Script run = Script.Play(MoveCursor);
             Assert.All(run.Strokes, ball => Assert.InRange(ball.position.X, 1, 799));
             Assert.All(run.Strokes, ball => Assert.InRange(ball.position.Y, 1, 479));
         }
@@ -99,7 +99,7 @@ namespace rpaint.Tests
         [Fact]
         public void ButtonsPaintTheirColoursAtTheCursorInTheSizeTheDPadSets()
         {
-            Script.Play((game, script) => PaintEachButton(script));
+            Script.Play(PaintEachButton);
         }
 
         private IEnumerable PaintEachButton(Script script)
@@ -123,7 +123,7 @@ namespace rpaint.Tests
         [Fact]
         public void TheRightStickMixesTheColourThatTheRightTriggerPaintsAndTheSwatchShows()
         {
-            Script.Play((game, script) => MixEachWay(script));
+            Script.Play(MixEachWay);
         }
 
         private IEnumerable MixEachWay(Script script)
@@ -154,8 +154,8 @@ namespace rpaint.Tests
         [Fact]
         public void TheShouldersStepThroughTheToolsOfTheTrialOrOfTheFullVersion()
         {
-            Script.Play((game, script) => StepThroughTools(script, new[] { 4, 5, 0 }, new[] { 5, 4, 0 }));
-            PlayFullVersion((game, script) => StepThroughTools(script, new[] { 1, 2, 3, 4, 5, 6, 7, 0 }, new[] { 7, 6 }));
+            Script.Play(script => StepThroughTools(script, new[] { 4, 5, 0 }, new[] { 5, 4, 0 }));
+            PlayFullVersion(script => StepThroughTools(script, new[] { 1, 2, 3, 4, 5, 6, 7, 0 }, new[] { 7, 6 }));
         }
 
         private IEnumerable StepThroughTools(Script script, int[] forward, int[] back)
@@ -177,7 +177,7 @@ namespace rpaint.Tests
         [Fact]
         public void TheSoftAndStarBrushesPaintTheirBrushTypes()
         {
-            PlayFullVersion((game, script) => PaintWithBrushes(script));
+            PlayFullVersion(PaintWithBrushes);
         }
 
         private IEnumerable PaintWithBrushes(Script script)
@@ -196,7 +196,7 @@ namespace rpaint.Tests
         [Fact]
         public void EraseStampsWhiteOverThePainting()
         {
-            PlayFullVersion((game, script) => Erase(script));
+            PlayFullVersion(Erase);
         }
 
         private IEnumerable Erase(Script script)
@@ -219,7 +219,7 @@ namespace rpaint.Tests
         [Fact]
         public void ClearKillsEveryStrokeAndFreesTheSlots()
         {
-            Script.Play((game, script) => Clear(script));
+            Script.Play(Clear);
         }
 
         private IEnumerable Clear(Script script)
@@ -238,7 +238,7 @@ namespace rpaint.Tests
         [Fact]
         public void OnePressOfScatterJittersEachStrokeByAtMostTwentyPixels()
         {
-            Script.Play((game, script) => Scatter(script));
+            Script.Play(Scatter);
         }
 
         private IEnumerable Scatter(Script script)
@@ -256,10 +256,29 @@ namespace rpaint.Tests
         }
 
         [Fact]
+        public void ScatterKeepsStrokesByTheTopLeftCornerInTheWindow()
+        {
+            Script run = Script.Play(ScatterInTheCorner);
+            Assert.All(run.Strokes, ball => Assert.True(ball.position.X > 0 && ball.position.Y > 0, ball.position.ToString()));
+        }
+
+        private IEnumerable ScatterInTheCorner(Script script)
+        {
+            yield return pad.Press(VirtualPad.Start);
+            pad.Tilt(VirtualPad.LeftX, short.MinValue);
+            pad.Tilt(VirtualPad.LeftY, short.MinValue);
+            yield return 60;
+            yield return pad.Press(VirtualPad.A, 40);
+            yield return pad.Press(VirtualPad.LeftShoulder);
+            yield return pad.Press(VirtualPad.LeftShoulder);
+            yield return pad.Press(VirtualPad.A);
+        }
+
+        [Fact]
         public void SaveWritesTheDrawingAndReturnsToTheHardBrush()
         {
             DeleteSave();
-            PlayFullVersion((game, script) => Save(script));
+            PlayFullVersion(Save);
         }
 
         private IEnumerable Save(Script script)
@@ -278,7 +297,7 @@ namespace rpaint.Tests
         public void LoadBringsBackTheLastSaveInPlaceOfTheDrawingAndKeepsItWithNoSave()
         {
             DeleteSave();
-            PlayFullVersion((game, script) => Load(script));
+            PlayFullVersion(Load);
         }
 
         private IEnumerable Load(Script script)
@@ -322,7 +341,7 @@ namespace rpaint.Tests
         [Fact]
         public void BackOpensTheQuitMenuWhereBReturnsAndAQuits()
         {
-            Script run = Script.Play((game, script) => Quit(script));
+            Script run = Script.Play(Quit);
             Assert.False(run.Ended);
         }
 
@@ -348,7 +367,7 @@ namespace rpaint.Tests
         [Fact]
         public void TheTrialShowsItsBannerAndTheLeftTriggerBuysNothingWhilePaintingGoesOn()
         {
-            Script.Play((game, script) => Trial(script));
+            Script.Play(Trial);
         }
 
         private IEnumerable Trial(Script script)

@@ -96,7 +96,7 @@ namespace rpaint.Tests
 
         public bool Ended { get; private set; }
 
-        public static Script Play(Func<Game1, Script, IEnumerable> script)
+        public static Script Play(Func<Script, IEnumerable> script)
         {
             Game1 game = new Game1();
             games.Add(game);
@@ -104,7 +104,7 @@ namespace rpaint.Tests
             VirtualPad.One.ReleaseAll();
             VirtualPad.Two.ReleaseAll();
             Script player = new Script(game);
-            player.steps.Push(script(game, player).GetEnumerator());
+            player.steps.Push(script(player).GetEnumerator());
             game.Components.Add(player);
             game.Run();
             VirtualPad.One.ReleaseAll();
