@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -35,11 +36,14 @@ namespace rpaint.Tests
             joystick = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
         }
 
-        // Called once SDL is up, after the first Game1 is made.
+        // Called once SDL is up, after the first Game1 is made. The pads are made in the copy of SDL2
+        // that MonoGame loaded: a second copy would keep pads of its own.
         public static void Attach()
         {
             if (One == null)
             {
+                IntPtr sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+                NativeLibrary.SetDllImportResolver(typeof(VirtualPad).Assembly, (name, assembly, path) => sdl);
                 One = new VirtualPad();
                 Two = new VirtualPad();
             }
