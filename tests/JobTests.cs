@@ -205,12 +205,8 @@ namespace rpaint.Tests
             yield return pad.Press(VirtualPad.Right);
             yield return pad.Press(VirtualPad.A);
             Assert.Equal(Color.Green, script.Pixel(440, 240));
-            for (int tool = 1; tool <= 3; tool++)
-            {
-                yield return pad.Press(VirtualPad.LeftShoulder);
-            }
             int count = script.Strokes.Length;
-            yield return pad.Press(VirtualPad.A);
+            yield return UseTool(3, 1);
             Assert.NotEmpty(StrokesSince(script, count));
             Assert.All(StrokesSince(script, count), ball => Assert.Equal((Color.White, 0), (ball.color, ball.brushtype)));
             Assert.Equal(Color.White, script.Pixel(440, 240));
@@ -286,9 +282,7 @@ namespace rpaint.Tests
             yield return pad.Press(VirtualPad.Start);
             yield return pad.Press(VirtualPad.Y);
             var drawing = Drawing(script.Strokes);
-            yield return pad.Press(VirtualPad.RightShoulder);
-            yield return pad.Press(VirtualPad.RightShoulder);
-            yield return pad.Press(VirtualPad.A);
+            yield return UseTool(6, -1);
             Assert.Equal(0, ChosenTool(script));
             Assert.Equal(drawing, Saved());
         }
@@ -323,7 +317,8 @@ namespace rpaint.Tests
             Assert.Equal(drawing, Drawing(script.Strokes).Where(ball => ball.Item2 != Color.Green));
         }
 
-        // Steps with one shoulder from the hard brush to a tool, presses A, and steps back.
+        // Steps with one shoulder from the hard brush to a tool, presses A, and steps back: save and
+        // load return to the hard brush by themselves.
         private static IEnumerable UseTool(int tool, int way)
         {
             int steps = way > 0 ? tool : 8 - tool;
