@@ -103,6 +103,9 @@ namespace rpaint.Tests
         public static Script Play(Func<Script, IEnumerable> script)
         {
             Game1 game = new Game1();
+            // Game1 counts frames, not time: one Update a frame, each after SDL's events are pumped and
+            // followed by a Draw, however slow a frame is (a fixed step would catch up without them).
+            game.IsFixedTimeStep = false;
             games.Add(game);
             VirtualPad.Attach();
             VirtualPad.One.ReleaseAll();
