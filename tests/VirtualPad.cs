@@ -136,7 +136,9 @@ namespace rpaint.Tests
         // What the last frame showed, read after it was presented.
         public Color Pixel(int x, int y)
         {
-            return Screen()[y * Game.GraphicsDevice.PresentationParameters.BackBufferWidth + x];
+            Color[] pixel = new Color[1];
+            Game.GraphicsDevice.GetBackBufferData(new Rectangle(x, y, 1, 1), pixel, 0, 1);
+            return pixel[0];
         }
 
         public Color[] Screen()
