@@ -346,7 +346,8 @@ namespace rpaint
                 // updates size and color on draw
                 if (curPad.Buttons.B == ButtonState.Pressed)
                 {
-                    if (gameexitbool == false)
+                    // The B that closed the quit menu paints only once it is let go and pressed again.
+                    if (gameexitbool == false && previousGamePadState.Buttons.B == ButtonState.Released)
                     {
                         gameexitbool = true;
                     }
@@ -628,7 +629,7 @@ namespace rpaint
                         FireCannonBall();
                     }
                 
-                    if (curPad.Buttons.B == ButtonState.Pressed)
+                    if (curPad.Buttons.B == ButtonState.Pressed && gameexitbool == true)
                     {
                         newcolor = 1;
 
@@ -867,23 +868,24 @@ namespace rpaint
                 num++;
             }
 
-                     // Open a storage container.
-                     StorageContainer container = savedevice.OpenContainer("RpaintsSAVE");
+                     // Open a storage container. Disposing it commits the changes, and the using
+                     // blocks close the file and the container even when the save throws.
+                     using (StorageContainer container = savedevice.OpenContainer("RpaintsSAVE"))
+                     {
 
                     // Get the path of the save game.
                             string filename = Path.Combine(container.Path, "savegame.gz");
 
                     // Create the file, replacing any older save whole.
-                    FileStream stream = File.Open(filename, FileMode.Create,    FileAccess.ReadWrite);
+                    using (FileStream stream = File.Open(filename, FileMode.Create,    FileAccess.ReadWrite))
+                    {
                     // XmlSerializer writes only public fields, which is why SaveGameData exposes
                     // its arrays as public.
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     serializer.Serialize(stream, data);
                     new GZipStream(stream, CompressionMode.Compress, true);
-
-                                    stream.Close();
-                    // Dispose the container, to commit changes.
-                    container.Dispose();
+                    }
+                     }
                 }
 
         /// <summary>
@@ -892,8 +894,10 @@ namespace rpaint
         /// </summary>
         public void DoOpenGame(StorageDevice opendevice)
         {
-            // Open a storage container
-                    StorageContainer container = opendevice.OpenContainer("RpaintsSAVE");
+            // Open a storage container. The using block disposes it on every way out, a failed
+            // read included.
+                    using (StorageContainer container = opendevice.OpenContainer("RpaintsSAVE"))
+                    {
 
             // Get the path of the save game
             string filename = Path.Combine(container.Path, "savegame.gz");
@@ -902,8 +906,7 @@ namespace rpaint
             // Open the file
             if (!File.Exists(filename))
             {
-                // if the file doesn't exist, just close it and return
-                container.Dispose();
+                // if the file doesn't exist, just return
                 return;
             }
             // create an empty array to receive information.
@@ -955,9 +958,7 @@ namespace rpaint
                     // Close the file.
                     
                 }
-            // Dispose the container.
-        
-                container.Dispose();
+                    }
             }
 
 
