@@ -30,7 +30,7 @@ namespace rpaint
         /// set the constant to one to begin with
         /// </summary>
         private const int constant = 1;
-        // Declara todas las constantes de las variables de XNA
+        // Declare all the constants of the XNA variables
         #region XNA constant variables
         /// <summary>
         /// declare the game graphics Device

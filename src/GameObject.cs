@@ -17,7 +17,7 @@ namespace rpaint
         /// Holds only 0, 1 or 2 for line, pen or spray; the constructor starts every brush as a
         /// line.
         /// </summary>
-        public int brushtype;//0:線　1:筆　2:スプレー
+        public int brushtype;
         public Color color;
        public bool colormix;
        public Vector4 colortype;
