@@ -151,8 +151,8 @@ namespace rpaint
         private Texture2D toolbar;
         #endregion
         #region XNA Framework code
+        #region inits
         public Game1()
-#region inits
         {
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
