@@ -21,7 +21,7 @@ namespace rpaint
         /// Toolbar rectangle offset: its top edge sits this many pixels above the bottom of the
         /// viewport.
         /// </summary>
-        private const int buffer_size = 100;
+        private const int toolbarOffset = 100;
         /// <summary>
         /// This constant, declares the maximum number of cannonballs or gameobjects there can be in the game.
         /// </summary>
@@ -179,9 +179,9 @@ namespace rpaint
             viewportRect = new Rectangle(0, 0,
                 graphics.GraphicsDevice.Viewport.Width,
                 graphics.GraphicsDevice.Viewport.Height);
-            // With buffer_size at 100 and a height of 150, the toolbar starts 100 pixels above the
+            // With toolbarOffset at 100 and a height of 150, the toolbar starts 100 pixels above the
             // bottom edge, so its lower 50 pixels fall outside the viewport.
-            toolbarRect = new Rectangle(150,graphics.GraphicsDevice.Viewport.Height - buffer_size,500,150);
+            toolbarRect = new Rectangle(150,graphics.GraphicsDevice.Viewport.Height - toolbarOffset,500,150);
             // loads all textures in
             backgroundTexture = Content.Load<Texture2D>(@"Sprites\newbackground");
             quitmenu = Content.Load<Texture2D>(@"Sprites\quitmenu");
